@@ -88,9 +88,9 @@ namespace TBOX_OBD_Tool
             try
             {
                 byte[] image = File.ReadAllBytes(Path.Combine(Environment.CurrentDirectory, "update.bin"));
-                Step("Enter programming session", 0, 0x10, 0x02);
-                Step("Erase", 2, 0x31, 0x01, 0xFF, 0x00, updObj);
-                Step("Request download", 4, new byte[] { 0x34, 0x00, 0x44 }.Concat(BigEndian(startAddr)).Concat(BigEndian(image.Length)).ToArray());
+                Step("Enter programming session", 1, 0x10, 0x02);
+                Step("Erase", 3, 0x31, 0x01, 0xFF, 0x00, updObj);
+                Step("Request download", 5, new byte[] { 0x34, 0x00, 0x44 }.Concat(BigEndian(startAddr)).Concat(BigEndian(image.Length)).ToArray());
                 byte counter = 1;
                 for (int pos = 0; pos < image.Length; pos += blockSize, counter++)
                 {
@@ -98,7 +98,7 @@ namespace TBOX_OBD_Tool
                     Step("Transfer data", 5 + (pos + block.Length) * 90 / image.Length, new byte[] { 0x36, counter }.Concat(block).ToArray());
                 }
                 Step("Transfer exit", 97, 0x37);
-                Step("ECU reset", 99, 0x11, 0x01);
+                Step("ECU reset", 100, 0x11, 0x01);
             }
             catch (Exception ex)
             {
@@ -107,14 +107,14 @@ namespace TBOX_OBD_Tool
             Report(result, result == Success ? 100 : 0, true);
         }
 
-        // Sends one request and throws with the reason when it is cancelled or not answered positively.
+        // Sends one request and reports progress on its positive answer; throws with the reason when
+        // it is cancelled or not answered positively.
         private void Step(string name, int progress, params byte[] request)
         {
             if (stop)
             {
                 throw new Exception(Cancelled);
             }
-            Report(name, progress, false);
             Report("TX " + (request.Length > 16 ? Cmn.bytesToString(request.Take(2).ToArray()) + " ... (" + request.Length + " bytes)" : Cmn.bytesToString(request)), 0xff, false);
             ComMode.GetInstance().ComSend(new byte[] { 0x5A, 0xA5, (byte)(request.Length >> 8), (byte)request.Length }
                 .Concat(request).Concat(new[] { (byte)request.Sum(b => b) }).ToArray());
@@ -129,6 +129,7 @@ namespace TBOX_OBD_Tool
             {
                 throw new Exception(name + " refused: " + Cmn.bytesToString(answer));
             }
+            Report(name, progress, false);
         }
 
         // The payload of the next valid frame from the device.

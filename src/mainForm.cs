@@ -1067,7 +1067,7 @@ namespace TBOX_OBD_Tool
             }
             try
             {
-                if (bt_UpdOpt.Text == "Firmware upgrade")
+                if (bt_UpdOpt.Text == "Firmware upgrade" && bt_ComOpen.Text == "打开串口")
                 {//强制性动作 先打开串口
                     bt_ComOpen_Click(sender, e);
                 }
@@ -1166,7 +1166,7 @@ namespace TBOX_OBD_Tool
 
         private void cb_ComNumList_SelectedIndexChanged(object sender, EventArgs e)
         {
-
+            if (cb_ComNumList.SelectedIndex >= 0) gCom.LinkPort = cb_ComNumList.Text;
         }
 
         private void btn_ReadVersion_Click(object sender, EventArgs e)
