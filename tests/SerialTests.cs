@@ -28,13 +28,14 @@ namespace Tests
             Assert.True(Ui.WaitFor(() => File.Exists(Port)));
             Ui.Click("bt_ComCheck_Click");
             Ui.Do(() => Ui.Get<ComboBox>("cb_ComNumList").SelectedItem = Port);
-            Ui.Do(() => Ui.Get<CheckBox>("cb_LogHex").Checked = false);
         }
 
         public void Dispose()
         {
             StopTBox();
             Ui.WaitFor(() => Ui.Text("bt_ComOpen") == "打开串口");
+            Ui.Do(() => Ui.Get<CheckBox>("cb_LogHex").Checked = false);   // as loaded at the start
+            Ui.SetText("cb_UpdObj", "APP");
         }
 
         void StopTBox()
