@@ -15,7 +15,7 @@ namespace Tests
     /// </summary>
     public class SerialTests : IDisposable
     {
-        const string Port = "/dev/ttyACM7";
+        const string Port = "/dev/ttyUSB7";
         readonly Process tbox;
         readonly StringBuilder report = new StringBuilder();
 
