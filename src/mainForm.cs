@@ -93,11 +93,10 @@ namespace TBOX_OBD_Tool
         }
         private void bw_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
-            // timer2 is started by every Assert-level message in InsertMsg and sends "3E80" every
-            // 2000 ms. That is UDS TesterPresent with the suppress-positive-response bit, which
-            // keeps the diagnostic session open during long runs. It is stopped here, once the
-            // worker finishes.
-            timer2.Stop();
+            if (e.Error != null)
+            {
+                InsertMsg((e.Error.InnerException ?? e.Error).Message, LogLevel.Error);
+            }
             switch (mTesCfg.select)
             {
                 case 1:
@@ -131,6 +130,11 @@ namespace TBOX_OBD_Tool
                     InsertMsg("下线检测结束", LogLevel.Assert);
                     break;
             }
+            // timer2 is started by every Assert-level message in InsertMsg and sends "3E80" every
+            // 2000 ms. That is UDS TesterPresent with the suppress-positive-response bit, which
+            // keeps the diagnostic session open during long runs. It is stopped here, once the
+            // worker finishes and after the Assert-level end message that would start it again.
+            timer2.Stop();
             lb_result.ForeColor = mTesCfg.result ? System.Drawing.Color.Green : System.Drawing.Color.Red;
             lb_result.Text = mTesCfg.result ? "PASS" : "FAIL";
             // PASS/FAIL is kept only for select == 1 (firmware upgrade). Other operations clear
@@ -146,9 +150,9 @@ namespace TBOX_OBD_Tool
         {
             // The test class is found by name as "OBD_Test." + Type + "Test". It must have a
             // public parameterless constructor and a parameterless method named Test. An unknown
-            // Type gives a null type, and Activator then throws. An exception here ends the worker
-            // and shows up only in RunWorkerCompleted's e.Error, which is not read, so the result
-            // label falls back to mTesCfg.result.
+            // Type gives a null type, and Activator then throws. An exception here ends the worker;
+            // RunWorkerCompleted logs its cause from e.Error, and the result label falls back to
+            // mTesCfg.result.
             Type type = Assembly.Load("OBD_Test").GetType("OBD_Test." + mTesCfg.Type + "Test");
             object[] args = new object[0];
             object o1 = Activator.CreateInstance(type, args);
@@ -243,6 +247,7 @@ namespace TBOX_OBD_Tool
                             break;
                         default:
                             InsertMsg("Baud rate error", LogLevel.Error);
+                            mTesCfg.canTpWork.CloseDev();
                             return;
                     }
                     // CANres is parsed as hex. A non-hex value throws out of the click handler
@@ -425,7 +430,7 @@ namespace TBOX_OBD_Tool
         {
             mTesCfg.appDetailValue.Clear();
             StreamReader srd = new StreamReader(filename);
-            string[] contents = srd.ReadToEnd().Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] contents = srd.ReadToEnd().Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
             srd.Close();
             //寻址格式
             Dictionary<string, string> inforLine = new Dictionary<string, string>();
@@ -905,16 +910,18 @@ namespace TBOX_OBD_Tool
         {
             try
             {
-                while (true)
+                while (gCom.LinkSta)
                 {
                     // GetPortLinkSta only checks that the port name still exists, polled every 200
-                    // ms. Opening or locking the port is not tested.
+                    // ms. Opening or locking the port is not tested. Closing the port clears
+                    // LinkSta, which ends the loop.
                     gCom.LinkSta = GetPortLinkSta();
                     if (gCom.LinkSta == false)
                     {
-                        // The handler is added again on each disconnect. Because the loop breaks
-                        // right after, each monitor thread raises the event once, but the handler
-                        // list grows by one per disconnect.
+                        // The handler is removed before it is added, so it stays in the list once
+                        // however many disconnects there are. The loop breaks right after, so each
+                        // monitor thread raises the event once.
+                        portLinkEvent -= ComPortDisEventFunc;
                         portLinkEvent += ComPortDisEventFunc;   //通知外围dllcom口关闭
                         if (portLinkEvent != null)
                         {
@@ -964,7 +971,7 @@ namespace TBOX_OBD_Tool
                 }
 
                 // Each successful open starts a new monitor thread. The earlier one has already
-                // exited on its disconnect, or keeps polling the same name.
+                // exited on its disconnect or on the close.
                 ComPortCheckInit();
 
             }
@@ -1088,7 +1095,7 @@ namespace TBOX_OBD_Tool
                         Log("upgrade file“" + path + "”，size " + (file.Length).ToString());
                         // 下面这一步是转FLash。因为需要搬运到指定存储区
                         // get file suffix
-                        string suffix = System.IO.Path.GetExtension(path);
+                        string suffix = System.IO.Path.GetExtension(path).ToLower();
                         // For .bin the start address comes from the textbox. For S-records it
                         // comes from the file and is written back into the textbox. Either way the
                         // upgrader reads the image from update.bin in the current directory.
@@ -1114,6 +1121,11 @@ namespace TBOX_OBD_Tool
                             // The parsed start address is shown in hex so the next .bin run can
                             // reuse it.
                             tb_StartAddr.Text = Cmn.IntToStringFromHex((int)startAddr);
+                        }
+                        else
+                        {
+                            LogError("Unsupported file type: " + suffix);
+                            return;
                         }
 
                         fwUpd.SetBlockSize(Cmn.StringToInt(tb_BLockSize.Text));
@@ -1203,11 +1215,10 @@ namespace TBOX_OBD_Tool
                 byte[] vOut3 = mTesCfg.canTpWork.NormalRecive(UcanChannel.UcanChA, 0x1FFFA55B);
                 string str1 = "";
                 string str2 =" ";
-                if (vOut1 != null || vOut2 != null || vOut3 != null)
+                if (vOut1 != null && vOut2 != null && vOut3 != null)
                 {
                     // The first reply's payload starts at byte 2 and the second's at byte 1. vOut3
-                    // is read only to drain the frame. If vOut1 or vOut2 alone is null, Skip
-                    // throws and the catch logs it.
+                    // is read only to drain the frame. A missing reply gives the read failure below.
                     str1 = System.Text.Encoding.ASCII.GetString(vOut1.Skip(2).ToArray()).ToUpper(); 
                     str2 = System.Text.Encoding.ASCII.GetString(vOut2.Skip(1).ToArray()).ToUpper(); 
                 }

@@ -52,10 +52,10 @@ namespace Tests
         }
 
         // Loads the file as btn_loada does, runs Firmware upgrade and gives the stand-in's report.
-        static string Upgrade(string type, params string[] records)
+        static string Upgrade(string type, string newline, params string[] records)
         {
             string file = Path.GetTempFileName();
-            File.WriteAllText(file, string.Join("\r\n", records) + "\r\nS9030000FC\r\n");
+            File.WriteAllText(file, string.Join(newline, records.Concat(new[] { "S9030000FC", "" })));
             StringWriter report = new StringWriter();
             TextWriter console = Console.Out;
             Console.SetOut(report);
@@ -66,6 +66,7 @@ namespace Tests
                 Ui.Do(() => { Ui.Get<TextBox>("tb_softa").Text = file; Cfg.isload = true; });
                 Ui.Click("btn_born_Click");
                 Assert.True(Ui.WaitFor(() => Ui.Get<Button>("btn_born").Enabled, 60));
+                Assert.False(Ui.Do(() => Ui.Get<Timer>("timer2").Enabled));   // TesterPresent ends with the run
             }
             finally
             {
@@ -102,7 +103,8 @@ namespace Tests
                 });
                 Assert.True(Ui.WaitFor(() => !Application.OpenForms.OfType<configForm>().Any()));
                 Assert.Equal(button == "btn_OK", File.ReadAllLines(SettingsFile).Take(3).SequenceEqual(new[] { "Type=Geely", "CANbtl=500", "CANreqw=7C7" }));
-                Assert.Equal(button == "btn_OK" ? "CAN:connected" : "CAN:Not connected", Ui.Text("btn_Wcan"));
+                // The menu handler goes on after the dialog has closed: wait for its reconnect.
+                Assert.True(Ui.WaitFor(() => Ui.Text("btn_Wcan") == (button == "btn_OK" ? "CAN:connected" : "CAN:Not connected")));
             }
             Cfg.Load("");
             Assert.Equal("Geely", Cfg.Type);
@@ -125,14 +127,14 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("Flair", "D64E")]
-        [InlineData("Geely", "CBF43926")]
-        [InlineData("Chery_WH", "29B1")]
-        [InlineData("Cowin", "29B1")]
-        public void Upgrade_Passes_WithTheCrcOfTheType(string type, string crc)
+        [InlineData("Flair", "D64E", "\r\n")]
+        [InlineData("Geely", "CBF43926", "\r\n")]
+        [InlineData("Chery_WH", "29B1", "\n")]
+        [InlineData("Cowin", "29B1", "\r\n")]
+        public void Upgrade_Passes_WithTheCrcOfTheType(string type, string crc, string newline)
         {
             // "123456789" is the check input of both CRCs: CRC-16/CCITT-FALSE 29B1, CRC-32 CBF43926.
-            string report = Upgrade(type, Record("S1", "1000", Hex("12345")), Record("S2", "001005", Hex("6789")));
+            string report = Upgrade(type, newline, Record("S1", "1000", Hex("12345")), Record("S2", "001005", Hex("6789")));
 
             Assert.Equal("PASS", Ui.Text("lb_result"));
             Assert.Equal("100%", Ui.Text("lb_probar"));
@@ -147,7 +149,7 @@ namespace Tests
             string[] records = Enumerable.Range(0, 8001 / 32 + 1)
                 .Select(i => Record("S2", (0x20000 + i * 32).ToString("X6"), data.Substring(i * 64, Math.Min(64, data.Length - i * 64)))).ToArray();
 
-            string report = Upgrade("Chery_WH", records);
+            string report = Upgrade("Chery_WH", "\r\n", records);
 
             Assert.Equal("PASS", Ui.Text("lb_result"));
             Assert.Contains("Tx: 3603", Ui.Text("rtb_log"));
@@ -159,7 +161,7 @@ namespace Tests
         {
             Cfg.CANreqw = "7C0";
 
-            string report = Upgrade("Flair", Record("S1", "1000", Hex("12345")));
+            string report = Upgrade("Flair", "\r\n", Record("S1", "1000", Hex("12345")));
 
             Assert.Equal("FAIL", Ui.Text("lb_result"));
             Assert.Contains("Rx: no answer", Ui.Text("rtb_log"));

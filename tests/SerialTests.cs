@@ -83,9 +83,9 @@ namespace Tests
         }
 
         [Fact]
-        public void Upgrade_OfAnS19_TakesItsAddress_AndLogsHex()
+        public void Upgrade_OfAnS19_TakesItsAddress_AndLogsHex_AndAHexFileIsRefused()
         {
-            string file = Path.GetTempFileName() + ".s19";
+            string file = Path.GetTempFileName() + ".S19";
             // Two S3 records with a gap of 4 bytes between them.
             File.WriteAllLines(file, new[] { "S00600004844521B", "S309080040000102030462", "S3070800400C0506D6", "S70508004000B2" });
             Ui.Do(() => Ui.Get<CheckBox>("cb_LogHex").Checked = true);
@@ -96,6 +96,12 @@ namespace Tests
             Assert.True(Ui.WaitFor(() => Report().Contains("address 0x08004000, 14 bytes, CRC -, object 00")));
             Assert.Equal(new byte[] { 1, 2, 3, 4, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 5, 6 }, File.ReadAllBytes("update.bin"));
             Assert.Matches(@"\[\d{4}-\d\d-\d\d \d\d:\d\d:\d\d\.\d{3}\]  (.. )*5A A5 00 02 51 01", Ui.Text("rb_Log"));
+
+            // The dialog offers .hex, which has no parser: the last update.bin must not go out.
+            File.WriteAllText(file = Path.ChangeExtension(file, ".hex"), ":00000001FF\n");
+            Ui.SetText("lab_UpdSta", "");
+            Assert.Equal("", Upgrade(file, "0x10000", "BOOT"));
+            Assert.Contains("Unsupported file type: .hex", Ui.Text("rb_Log"));
         }
 
         [Fact]
