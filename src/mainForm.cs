@@ -220,7 +220,7 @@ namespace TBOX_OBD_Tool
             // Convert.ToByte. An odd-length string makes the last Substring(i, 2) throw.
             byte[] buffer = new byte[s.Length / 2];
             for (int i = 0; i < s.Length; i += 2)
-                buffer[i / 2] = (byte)Convert.ToByte(s.Substring(i, 2), 16);
+                buffer[i / 2] = Convert.ToByte(s.Substring(i, 2), 16);
             return buffer;
         }
 
@@ -494,7 +494,7 @@ namespace TBOX_OBD_Tool
             // three list entries. An image that is an exact multiple of 4000 gets no short tail
             // entry.
             int remainder = (sumStacks.Count()) % 4000;  //  分块bytes[]十六进制存块数和个数 字符串传输转化
-            int everyValue = ((int)(sumStacks.Count()) / 4000);
+            int everyValue = (sumStacks.Count() / 4000);
 
             for (var i = 0; i < everyValue; i++)
             {
