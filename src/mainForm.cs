@@ -154,10 +154,9 @@ namespace TBOX_OBD_Tool
             // RunWorkerCompleted logs its cause from e.Error, and the result label falls back to
             // mTesCfg.result.
             Type type = Assembly.Load("OBD_Test").GetType("OBD_Test." + mTesCfg.Type + "Test");
-            object[] args = new object[0];
-            object o1 = Activator.CreateInstance(type, args);
-            MethodInfo me = type.GetMethod("Test");
-             me.Invoke(o1, null);
+            object test = Activator.CreateInstance(type);
+            MethodInfo testMethod = type.GetMethod("Test");
+            testMethod.Invoke(test, null);
         }
         private void configToUI()
         {
@@ -873,7 +872,6 @@ namespace TBOX_OBD_Tool
         public bool GetPortLinkSta()
         {
             string[] ports = System.IO.Ports.SerialPort.GetPortNames();
-            bool res = false;
             if (ports.Length != 0)
             {
                 Array.Sort(ports);
@@ -887,7 +885,7 @@ namespace TBOX_OBD_Tool
                 }
             }
 
-            return res;
+            return false;
         }
         /*********************COM*************************/
         
