@@ -489,19 +489,19 @@ namespace TBOX_OBD_Tool
             }
            
             // The image is cut into 4000-byte pieces, each stored as an uppercase hex string of
-            // 8000 chars. For example, 10,500 bytes gives everyValue = 2, remainder = 2,500, and
+            // 8000 chars. For example, 10,500 bytes gives chunkCount = 2, remainder = 2,500, and
             // three list entries. An image that is an exact multiple of 4000 gets no short tail
             // entry.
             int remainder = (sumStacks.Count()) % 4000;  //  分块bytes[]十六进制存块数和个数 字符串传输转化
-            int everyValue = (sumStacks.Count() / 4000);
+            int chunkCount = (sumStacks.Count() / 4000);
 
-            for (var i = 0; i < everyValue; i++)
+            for (var i = 0; i < chunkCount; i++)
             {
                 mTesCfg.appDetailValue.Add(BitConverter.ToString(sumStacks.Skip(i * 4000).Take(4000).ToArray()).Replace("-", ""));
             }
             if (remainder != 0)
             {
-                mTesCfg.appDetailValue.Add(BitConverter.ToString(sumStacks.Skip(everyValue * 4000).Take(remainder).ToArray()).Replace("-", ""));
+                mTesCfg.appDetailValue.Add(BitConverter.ToString(sumStacks.Skip(chunkCount * 4000).Take(remainder).ToArray()).Replace("-", ""));
             }
         }
         #region 过渡软件
